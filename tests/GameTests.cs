@@ -263,4 +263,20 @@ public class GameTests
         Assert.Contains("Sensetivity=2.4", File.ReadAllLines(PlayerPrefs.path));
         Assert.Equal(2.4f, Play.Restart().sensetivity);
     }
+
+    [Fact]
+    public void GoToStoreOnTheLevelCompleteScreenOpensTheStore()
+    {
+        classGun gun = Play.Start();
+        Play.Level1();
+        classHost.Wait(60);
+        Assert.True(gun.completeOn && !gun.levelPassed && Play.Drawn("btnGoToStore"));
+        classHost.Tap(400, 200);
+        classHost.Wait(2);
+        Assert.True(gun.storeOn && Play.Drawn("btnUnlockGuns"));
+        Assert.Equal(0, gun.ButtonBuy.localPosition.x);
+        classHost.Tap(730, 420);
+        classHost.Wait(2);
+        Assert.True(gun.mainMenuOn && gun.firstMenuOn && Play.Drawn("btnPlay"));
+    }
 }

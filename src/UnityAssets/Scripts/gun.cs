@@ -1614,6 +1614,8 @@ public class classGun : MonoBehaviour
 
 			if(GUI.Button (new Rect(Screen.width/2 - 214/uiScaleFactor, Screen.height/2 - 100/uiScaleFactor, 429/uiScaleFactor, 152/uiScaleFactor),"", mySkin))
 		          			{
+						AudioSource.PlayClipAtPoint (click, transform.position);
+						StartCoroutine(InitializeStore());
 		         			}
 			
 			}
@@ -1659,6 +1661,8 @@ public class classGun : MonoBehaviour
 
 			if(GUI.Button (new Rect(Screen.width/2 - 214/uiScaleFactor, Screen.height/2 - 100/uiScaleFactor, 429/uiScaleFactor, 152/uiScaleFactor),"", mySkin))
 		          			{
+						AudioSource.PlayClipAtPoint (click, transform.position);
+						StartCoroutine(InitializeStore());
 		         			}
 			
 
