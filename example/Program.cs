@@ -25,15 +25,15 @@ public class classHost
         Application.platform = RuntimePlatform.Android;
         Application.levelLoader = LoadLevel;
         Input.acceleration = new Vector3(0, -0.6f, -0.8f);
-        GameObject gunObject = Place("Gun", null, new Vector3(0, 1, 0), "Untagged");
+        GameObject gunObject = Place("Gun", null, new Vector3(0, 1, 0));
         classGun gun = gunObject.AddComponent<classGun>();
-        GameObject scope = Place("Scope", gunObject.transform, Vector3.zero, "Untagged");
+        GameObject scope = Place("Scope", gunObject.transform, Vector3.zero);
         scope.AddComponent<Camera>();
         scope.AddComponent<classScope>();
-        GameObject flash = Place("Flash", gunObject.transform, Vector3.zero, "Untagged");
+        GameObject flash = Place("Flash", gunObject.transform, Vector3.zero);
         flash.AddComponent<Renderer>();
         flash.AddComponent<classShotFlash>();
-        Place("Muzzle", gunObject.transform, new Vector3(0, 0, 0.5f), "Untagged").AddComponent<classMuzzle>();
+        Place("Muzzle", gunObject.transform, new Vector3(0, 0, 0.5f)).AddComponent<classMuzzle>();
         foreach (FieldInfo field in typeof(classGun).GetFields())
         {
             Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
@@ -51,8 +51,8 @@ public class classHost
         gun.targetUnlocked = new int[12];
         gun.targetPageNumber = 1;
         gun.targetPageNumberMax = 4;
-        gun.IAPHelper = Place("IAPHelper", null, Vector3.zero, "Untagged");
-        gun.ButtonBuy = Place("ButtonBuy", null, new Vector3(-1000, 0, 0), "Untagged").transform;
+        gun.IAPHelper = Place("IAPHelper", null, Vector3.zero);
+        gun.ButtonBuy = Place("ButtonBuy", null, new Vector3(-1000, 0, 0)).transform;
         gun.ButtonBuy.gameObject.AddComponent<Renderer>();
         Object.DontDestroyOnLoad(gun.IAPHelper);
         Object.DontDestroyOnLoad(gun.ButtonBuy.gameObject);
@@ -70,7 +70,7 @@ public class classHost
     public static void LoadLevel(string level)
     {
         Place("Ground", null, new Vector3(0, -0.5f, 40), "Ground").AddComponent<BoxCollider>().size = new Vector3(80, 1, 80);
-        GameObject target = Place("Target", null, new Vector3(0, -2, 20), "Untagged");
+        GameObject target = Place("Target", null, new Vector3(0, -2, 20));
         Plate("Target_Metal_White", target.transform, Vector3.zero, "Target2");
         Plate("Target_Metal_White2", target.transform, new Vector3(0, 1.2f, 0), "Target1");
         classTarget popUp = target.AddComponent<classTarget>();
@@ -156,7 +156,7 @@ public class classHost
         PlayerPrefs.Save();
     }
 
-    private static GameObject Place(string name, Transform parent, Vector3 localPosition, string tag)
+    private static GameObject Place(string name, Transform parent, Vector3 localPosition, string tag = "Untagged")
     {
         GameObject placed = new GameObject(name) { tag = tag };
         placed.transform.parent = parent;
