@@ -22,7 +22,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            foreach (Component component in source.components.Skip(1)) copy.Attach(component.Copy());
+            foreach (Component component in source.components.Where(c => !(c is Transform))) copy.Attach(component.Copy());
             foreach (Component component in copy.components) Engine.Add(component);
             return copy;
         }
