@@ -83,9 +83,7 @@ public class classHost
 
     public static void Tap(float x, float y)
     {
-        Press(x, y, TouchPhase.Began);
-        Press(x, y, TouchPhase.Ended);
-        Input.touches = new Touch[0];
+        Hold(x, y, 0);
     }
 
     public static void Hold(float x, float y, float seconds)
