@@ -78,6 +78,9 @@ public class ComponentTests
         target.targetShot();
         classHost.Wait(1.2f);
         Assert.Equal(0, target.transform.position.y, 0.2);
+        Play.Until(() => target.transform.position.y > 0.1f);
+        classHost.Wait(0.25f);
+        Assert.Equal(1.65, target.transform.position.y, 0.2);
     }
 
     [Fact]
@@ -128,6 +131,12 @@ public class ComponentTests
         Assert.Equal(0, soldier.transform.position.x, 0.2);
         Assert.Equal("Target2", Play.Find("Target_Metal_White").tag);
         Assert.Equal("Target1", Play.Find("Target_Metal_White2").tag);
+        Play.Until(() => soldier.transform.position.x > 2.9f);
+        soldier.targetShot();
+        Play.Until(() => soldier.transform.position.x < 0.1f);
+        Play.Until(() => soldier.transform.position.x > 0.1f);
+        classHost.Wait(0.25f);
+        Assert.Equal(1.65, soldier.transform.position.x, 0.2);
     }
 
     [Fact]

@@ -228,6 +228,11 @@ public class GameTests
         Assert.Equal(1, gun.gunUnlocked[1]);
         classHost.Wait(3);
         Assert.Equal(new[] { "59", "0", "of", "70" }, Play.Labels());
+        classHost.Tap(730, 60);
+        classHost.Tap(249, 356);
+        Assert.Equal(0, gun.gunUnlocked[2]);
+        classHost.Wait(2);
+        Play.Level1();
         classHost.Wait(60);
         Assert.True(gun.completeOn && !gun.levelPassed && Play.Drawn("textTooBad"));
     }

@@ -66,6 +66,7 @@ public class classTarget : MonoBehaviour
         		timerTime += 0.3f;
         		if (isShot || timerTime >= timeOn) {
         			timerTime = 0;
+        			targetOn = false;
         			if (!isHorizontal2) {
         				StartCoroutine(fncDisappear());
         			} else if (isRight) {

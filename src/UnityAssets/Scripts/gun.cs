@@ -542,6 +542,7 @@ public class classGun : MonoBehaviour
 		
 		timeLeft = timeGiven;
 		completeOn = false;
+		levelPassed = false;
 		isStoped = false;
 		
 		StartCoroutine(countdownTimer());

@@ -55,6 +55,7 @@ public class classTargetSoldier : MonoBehaviour {
 	timerTime += 0.3f;
 	if(isShot || timerTime >= timeOn) {
 	  timerTime = 0f;
+	  targetOn = false;
 	  StartCoroutine(fncDisappear());
 	}
       }
