@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The jobs of the game, played through the host's own setup and input steps.
+// The game, played through the host's own setup and input steps.
 public class GameTests
 {
     // Reloads if empty, waits for the raised target, aims and fires; the bullet lands.
